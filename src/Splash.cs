@@ -1,0 +1,18 @@
+/*
+ * Loads the scene at build index 1 one second after Awake.
+ */
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Splash : MonoBehaviour
+{
+    void Awake()
+    {
+        Invoke("GoToMenu", 1.0f);
+    }
+
+    void GoToMenu()
+    {
+        SceneManager.LoadScene(1);
+    }
+}
