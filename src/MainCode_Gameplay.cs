@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UnityEngine.Advertisements;
 
 public class MainCode_Gameplay : MonoBehaviour
 {

@@ -49,6 +49,8 @@ public class MainCode_Menu : MonoBehaviour
     private Text txtNightmare_CurrentLevel;
     [SerializeField]
     private Text txtNightmare_HighScore;
+    [SerializeField]
+    private Text txtCoin;
 
     [Space(20)]
     [SerializeField]
@@ -142,7 +144,7 @@ public class MainCode_Menu : MonoBehaviour
         // right away.
         TheEventManager.PostGameEvent_OnUpdateInfo();
 
-        if (TheDataManager.Instance.eMode == TheEnumManager.MODE.Realse)
+        if (TheDataManager.Instance.eMode == TheDataManager.MODE.Realse)
         {
             objTextTest.SetActive(false);
         }
@@ -212,6 +214,8 @@ public class MainCode_Menu : MonoBehaviour
     /// </summary>
     void HandleOnUpdateInfo()
     {
+        txtCoin.text = TheDataManager.Instance.THE_DATA_PLAYER.iCoin.ToString();
+
         txtPlayer_Shield.text = "0";
         txtPlayer_Hat.text = "0";
         txtPlayer_Damage.text = "0";
