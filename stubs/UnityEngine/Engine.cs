@@ -64,7 +64,6 @@ namespace UnityEngine
         {
             s_Frame++;
             Time.deltaTime = FrameTime * Time.timeScale;
-            Time.unscaledDeltaTime = FrameTime;
             s_Time += Time.deltaTime;
             s_RealTime += FrameTime;
 

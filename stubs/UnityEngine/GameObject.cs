@@ -120,7 +120,6 @@ namespace UnityEngine
             set { if (m_Enabled == value) return; m_Enabled = value; if (m_GameObject != null) Engine.Sync(this); }
         }
 
-        public bool isActiveAndEnabled { get { return m_OnEnableCalled; } }
     }
 
     public class MonoBehaviour : Behaviour

@@ -78,7 +78,6 @@ namespace UnityEngine.Events
     {
         readonly System.Collections.Generic.List<UnityAction> m_Listeners = new System.Collections.Generic.List<UnityAction>();
         public void AddListener(UnityAction call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
         public void Invoke() { foreach (UnityAction call in m_Listeners.ToArray()) call(); }
     }
 }

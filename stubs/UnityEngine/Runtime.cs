@@ -11,7 +11,6 @@ namespace UnityEngine
         public static float time { get { return (float)Engine.s_Time; } }
         public static float unscaledTime { get { return (float)Engine.s_RealTime; } }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
     }
 
     public static class Input
@@ -78,7 +77,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     // Loads take effect at the end of the frame.
@@ -86,6 +84,6 @@ namespace UnityEngine.SceneManagement
     {
         public static void LoadScene(int sceneBuildIndex) { Engine.s_PendingScene = sceneBuildIndex; }
         public static void LoadScene(string sceneName) { Engine.s_PendingScene = Engine.SceneIndex(sceneName); }
-        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveSceneName, buildIndex = Engine.s_ActiveScene }; }
+        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveSceneName }; }
     }
 }

@@ -19,7 +19,7 @@ namespace UnityEngine
 
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-        public Vector3 localEulerAngles { get { return m_LocalEuler; } set { m_LocalEuler = value; } }
+        internal Vector3 localEulerAngles { get { return m_LocalEuler; } set { m_LocalEuler = value; } }
 
         float WorldZ { get { return (m_Parent == null ? 0 : m_Parent.WorldZ) + m_LocalEuler.z; } }
 
