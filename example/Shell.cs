@@ -86,6 +86,7 @@ public class Shell
                 if (c is Text text) s.Append(Path(c) + ": " + text.text + "\n");
                 else if (c is TextMesh mesh) s.Append(Path(c) + ": " + mesh.text + "\n");
                 else if (c is Image image && image.type == Image.Type.Filled) s.Append(Path(c) + ": fill " + image.fillAmount.ToString("0.00", Invariant) + "\n");
+                else if (c is Animator animator && animator.currentState != null) s.Append(Path(c) + ": animation " + animator.currentState + "\n");
                 else if (c is SpriteRenderer sprite && sprite.sprite != null)
                     s.Append(Path(c) + ": " + sprite.sprite.name + " at " + sprite.transform.position.x.ToString("0.00", Invariant) + ", " + sprite.transform.position.y.ToString("0.00", Invariant) + "\n");
             }
