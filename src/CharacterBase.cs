@@ -535,6 +535,12 @@ public class CharacterBase : MonoBehaviour
 			return;
 		}
 
+		if (DATA.eKindOfCharacter == TheEnumManager.KIND_OF_CHARACTER.hero) {
+			if (Character.Instance.IsShieldSuppportActived) {
+				return;
+			}
+		}
+
 		TheSoundManager.Instance.PlayHumanHitWeapon();
 
 		if (DATA.eKindOfCharacter != TheEnumManager.KIND_OF_CHARACTER.hero) {

@@ -2,6 +2,7 @@
 // and drives it as a player would.
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -54,11 +55,59 @@ public sealed class Play
         return this;
     }
 
-    // From the menu into a campaign battle, the tutorial closed.
-    public Play Battle()
+    // From the menu into a battle (campaign or buNightmare), the tutorial closed.
+    public Play Battle(string mode = "buCampaign")
     {
-        Click("buCampaign").Wait(0.1f);
-        if (Data.CURRENT_LEVEL == 1) Click("buClose");
+        Click(mode).Wait(0.1f);
+        if (GameObject.Find("Tutorial")) Click("buClose");
         return Wait(0.3f);
+    }
+
+    public bool Shows(string s) { return Screen.Contains(s); }
+    // How many output lines are exactly s.
+    public int Count(string s) { return Out.ToString().Split('\n').Count(l => l.TrimEnd() == s); }
+    public static Character Hero { get { return Character.Instance; } }
+    public static List<CharacterBase> Enemies { get { return TheLevel.Instance.LIST_ENEMY.Where(e => e && e.gameObject.activeInHierarchy).ToList(); } }
+
+    // An arrow of owner's (the hero by default) strikes target as the event says; then a frame.
+    public Play Hit(Action<CharacterBase, Arrow> post, CharacterBase target, CharacterBase owner = null)
+    {
+        post(target, new Arrow { _CharacterOwner = owner ?? Hero });
+        Engine.Frame();
+        return this;
+    }
+    public Play Kill(CharacterBase target, CharacterBase owner = null) { return Hit(TheEventManager.PostEnemy_OnWeaponHitHeadshot, target, owner); }
+
+    // Presses at from and moves to to, holding; Release lets go.
+    public Play Aim(Vector2 from, Vector2 to)
+    {
+        Engine.MouseHeld = true;
+        for (int i = 0; i <= 10; i++)
+        {
+            Engine.MousePosition = Camera.main.WorldToScreenPoint(Vector2.Lerp(from, to, i / 10f));
+            Engine.Frame();
+        }
+        return this;
+    }
+    public Play Release() { Engine.MouseHeld = false; Engine.Frame(); return this; }
+
+    // The standard shot, a drag from From to To; Arc(t) is where its arrow is t s after release.
+    public static readonly Vector2 From = new Vector2(-5, -3), To = new Vector2(-3, 0);
+    public Play Shoot() { return Aim(From, To).Release(); }
+    public static Vector2 Arc(float t)
+    {
+        Vector2 hero = new Vector2(-6.57f, -3.66f);
+        float force = Math.Min((To - From).magnitude, 7) * 22 / 5 + 5;
+        return hero + new Vector2(0.6f, 0.4f) + (To - hero).normalized * force * t - new Vector2(0, 14.7f * t * t);
+    }
+
+    // Holds an enemy still (frozen) at a point, stripped of hat and shield.
+    public static CharacterBase Pin(CharacterBase e, Vector2 at)
+    {
+        e.IsFreezeActived = true;
+        e.CURRENT_POS = at;
+        e.HAT = null;
+        e.SHIELD = null;
+        return e;
     }
 }
