@@ -57,12 +57,23 @@ public class Shell
     // Presses at one world point, moves to the other over a few frames and lets go.
     public void Drag(Vector2 from, Vector2 to)
     {
+        Press(from, to);
+        Release();
+    }
+
+    // Presses at one world point and moves to the other over a few frames, still holding.
+    public void Press(Vector2 from, Vector2 to)
+    {
         Engine.MouseHeld = true;
         for (int i = 0; i <= 10; i++)
         {
             Engine.MousePosition = Camera.main.WorldToScreenPoint(Vector2.Lerp(from, to, i / 10f));
             Engine.Frame();
         }
+    }
+
+    public void Release()
+    {
         Engine.MouseHeld = false;
         Engine.Frame();
     }

@@ -79,17 +79,8 @@ public sealed class Play
     public Play Kill(CharacterBase target, CharacterBase owner = null) { return Hit(TheEventManager.PostEnemy_OnWeaponHitHeadshot, target, owner); }
 
     // Presses at from and moves to to, holding; Release lets go.
-    public Play Aim(Vector2 from, Vector2 to)
-    {
-        Engine.MouseHeld = true;
-        for (int i = 0; i <= 10; i++)
-        {
-            Engine.MousePosition = Camera.main.WorldToScreenPoint(Vector2.Lerp(from, to, i / 10f));
-            Engine.Frame();
-        }
-        return this;
-    }
-    public Play Release() { Engine.MouseHeld = false; Engine.Frame(); return this; }
+    public Play Aim(Vector2 from, Vector2 to) { Shell.Press(from, to); return this; }
+    public Play Release() { Shell.Release(); return this; }
 
     // The standard shot, a drag from From to To; Arc(t) is where its arrow is t s after release.
     public static readonly Vector2 From = new Vector2(-5, -3), To = new Vector2(-3, 0);

@@ -199,12 +199,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void ChangeHierarchy(GameObject go, Action change)
-        {
-            change();
-            SyncTree(go);
-        }
-
         internal static void SyncTree(GameObject go)
         {
             if (s_Suspend > 0 || !go.Exists) return;

@@ -35,7 +35,8 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (m_ActiveSelf == value) return;
-            Engine.ChangeHierarchy(this, () => m_ActiveSelf = value);
+            m_ActiveSelf = value;
+            Engine.SyncTree(this);
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }

@@ -63,16 +63,14 @@ namespace UnityEngine
         {
             if (newParent == m_Parent) return;
             Vector3 pos = position, euler = eulerAngles, scale = lossyScale;
-            Engine.ChangeHierarchy(gameObject, () =>
-            {
-                if (m_Parent != null) m_Parent.m_Children.Remove(this); else Engine.RemoveRoot(gameObject);
-                m_Parent = newParent;
-                if (newParent != null) newParent.m_Children.Add(this); else Engine.AddRoot(gameObject);
-            });
+            if (m_Parent != null) m_Parent.m_Children.Remove(this); else Engine.RemoveRoot(gameObject);
+            m_Parent = newParent;
+            if (newParent != null) newParent.m_Children.Add(this); else Engine.AddRoot(gameObject);
             Vector3 ps = m_Parent == null ? Vector3.one : m_Parent.lossyScale;
             m_LocalScale = new Vector3(ps.x == 0 ? 0 : scale.x / ps.x, ps.y == 0 ? 0 : scale.y / ps.y, ps.z == 0 ? 0 : scale.z / ps.z);
             eulerAngles = euler;
             position = pos;
+            Engine.SyncTree(gameObject);
         }
     }
 }
