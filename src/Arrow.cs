@@ -68,8 +68,8 @@ public class Arrow : MonoBehaviour {
         break;
     }
 
-    // paused: nothing moved
-    if(vNewPos == vPrePos) {
+    // paused: nothing moves
+    if(Time.deltaTime == 0) {
       return;
     }
 

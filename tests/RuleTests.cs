@@ -182,6 +182,35 @@ public class RuleTests
     }
 
     [Fact]
+    public void Arrow_CurveEndingWithinATinyStep_StillExplodesOrFliesOn_PausedStaysPut()
+    {
+        var p = new Play().Menu().Battle();
+        Func<E.WEAPON, Arrow> shoot = w =>
+        {
+            Arrow a = UnityEngine.Object.Instantiate(W.GetWeapon(w).objPrefab).GetComponent<Arrow>();
+            a.Init(Play.Hero);
+            a.eWeapon = w;
+            a.SetBezierPath(new Vector2(-4, 2), new Vector2(4, 2), 1);
+            return a;
+        };
+        foreach (E.WEAPON w in new[] { E.WEAPON.fireball_yellow, E.WEAPON.weak_0 })
+        {
+            Arrow a = shoot(w);
+            GameSetup.Set(a, "fTime", 0.9999997f);
+            a.CURRENT_POS = new Vector2(4, 2);
+            p.Wait(0.05f);
+            Assert.True(a == null || !a.gameObject.activeSelf || a.CURRENT_POS.x > 4.01f, w + " hangs at the end of its curve");
+            p.Wait(1);
+            Assert.False(TheLevel.Instance.CheckArrowAlive(), w + " still counted");
+        }
+        Arrow held = shoot(E.WEAPON.weak_0);
+        p.Wait(0.2f);
+        Vector3 at = held.CURRENT_POS, angles = held.transform.eulerAngles;
+        p.Click("buPause").Wait(1);
+        Assert.Equal(new[] { at, angles }, new[] { (Vector3)held.CURRENT_POS, held.transform.eulerAngles });
+    }
+
+    [Fact]
     public void Hits_ShieldAndHatWear_BossWearsTwo_BodyAndHeadshot_HeroImmuneUnderShieldSupport()
     {
         var p = new Play().Menu().Battle().Wait(2);
