@@ -22,6 +22,8 @@ public class Shell
             case "wait": Wait(float.Parse(w[1], Invariant)); break;
             case "click": Click(w[1], w.Length > 2 ? int.Parse(w[2]) : 1); break;
             case "drag": Drag(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4]))); break;
+            case "press": Press(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4]))); break;
+            case "release": Release(); break;
             case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Engine.Frame(); break;
             case "send": Send(w[1], w[2], w.Length > 3 ? w[3] : null); break;
             case "screen": Console.Write(Screen()); break;
