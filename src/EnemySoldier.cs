@@ -181,7 +181,9 @@ public class EnemySoldier : CharacterBase {
   }
 
   public override void RemoveHat() {
-    SetSpeed(TheEnumManager.SPEED.medium);
+    if(SHIELD == null) {
+      SetSpeed(TheEnumManager.SPEED.medium);
+    }
   }
 
   protected override void ResetFreezeSupport() {

@@ -160,9 +160,9 @@ public class Victory : MonoBehaviour
             yield return new WaitForSecondsRealtime(1f);
 
             int iTotalScore = iNewHighscore - iOldHighscore;
-            // Counts in ten ticks of a tenth of the gain. Integer division can fall short: a gain
-            // of 1235 gives steps of 123 that reach 1230, so the exact best is written after the
-            // loop.
+            // Counts up from the old best in ten ticks of a tenth of the gain. Integer division can
+            // fall short: a gain of 1235 gives steps of 123 that reach 1230, so the exact best is
+            // written after the loop.
             int _stepScore = iTotalScore / 10;
 
             _stepToAdd = 0;
@@ -174,7 +174,7 @@ public class Victory : MonoBehaviour
                 _stepToAdd += _stepScore;
 
                 TheSoundManager.Instance.PlaySound(TheSoundManager.SOUND.ui_step_coin);
-                txtBest.text = "最佳: " + _stepToAdd.ToString();
+                txtBest.text = "最佳: " + (iOldHighscore + _stepToAdd).ToString();
                 yield return new WaitForSecondsRealtime(0.08f);
             }
 
