@@ -11,7 +11,7 @@ public class DrawTrajectoryPath
     private Transform[] LIST_BALL;
 
     private Vector2 _vBallPos;
-    private Vector2 vHidePos = new Vector2(1000, 1000);
+    private Vector2 vHidePos = GameMath.HIDING_POS;
 
     public void Init()
     {

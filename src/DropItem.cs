@@ -17,7 +17,7 @@ public class DropItem : MonoBehaviour {
     _thisRigi = GetComponent<Rigidbody2D>();
   }
   #endregion
-  #region DAILY
+  #region PUBLIC METHODS
   public void SetSprite(Sprite _spt) {
     _thisSpriteRenderder.sprite = _spt;
   }

@@ -28,7 +28,7 @@ public class IAPdata : ScriptableObject{
 		
 	public void Buy()
     {
-            SingletonMonoBehaviour<AndroidInterface>.Instance.PlayAd(() => {
+            AndroidInterface.Instance.PlayAd(() => {
                 TheDataManager.Instance.m_IapMananger.GetIapPack(TheEnumManager.IAP_PACKAGE.pack_FreeCoin).Get();
             });
     }

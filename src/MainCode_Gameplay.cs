@@ -47,7 +47,7 @@ public class MainCode_Gameplay : MonoBehaviour
 
     private void Start()
     {
-        var _objCharacter = GameObject.Instantiate<GameObject>(TheWeaponManager.Instance.GetCharacterData(TheEnumManager.KIND_OF_CHARACTER.character).GetPrefab());
+        GameObject.Instantiate<GameObject>(TheWeaponManager.Instance.GetCharacterData(TheEnumManager.KIND_OF_CHARACTER.character).GetPrefab());
 
         GAME_MANAGER.SetStatus(GameManager.GAME_STATUS.loading);
 
@@ -96,7 +96,7 @@ public class MainCode_Gameplay : MonoBehaviour
                 break;
         }
 
-        var curentLevel = GameObject.Instantiate<GameObject>(_objTemp);
+        GameObject.Instantiate<GameObject>(_objTemp);
     }
 
     private void LoadBg()
@@ -113,7 +113,7 @@ public class MainCode_Gameplay : MonoBehaviour
             int length = cDigits.Length;
 
             Debug.Log("BG: " + cDigits[0]);
-            _indexOfBg = int.Parse(cDigits[length - 2].ToString()); ;
+            _indexOfBg = int.Parse(cDigits[length - 2].ToString());
         }
 
 
@@ -144,7 +144,7 @@ public class MainCode_Gameplay : MonoBehaviour
     {
         Destroy(Character.Instance.gameObject);
 
-        var _objCharacter = GameObject.Instantiate<GameObject>(TheWeaponManager.Instance.GetCharacterData(TheEnumManager.KIND_OF_CHARACTER.character).GetPrefab());
+        GameObject.Instantiate<GameObject>(TheWeaponManager.Instance.GetCharacterData(TheEnumManager.KIND_OF_CHARACTER.character).GetPrefab());
 
         GAME_MANAGER.SetStatus(GameManager.GAME_STATUS.playing);
         TheUiManager.Instance.HidePopup(TheUiManager.POP_UP.gameover);

@@ -242,14 +242,14 @@ public class MainCode_Menu : MonoBehaviour
         }
         if (armor)
         {
-            int iCao = armor.iConfig_HP;
+            int iArmorHp = armor.iConfig_HP;
             if (shield)
             {
                 // The product is an integer that is then divided as a float and cut down: 50 × 10
                 // = 500, then 500 / 100 = 5.
-                iCao += (int)(iCao * shield.iConfig_HpArmorExtral / 100f);
+                iArmorHp += (int)(iArmorHp * shield.iConfig_HpArmorExtral / 100f);
             }
-            iBaseHp += iCao;
+            iBaseHp += iArmorHp;
             // When armor is equipped, a weapon must also be found, because its damage is read here
             // without a check. The armor's iConfig_DamageExtral percent then replaces the damage
             // text set above, so 40 damage with a 25% armor shows 50.

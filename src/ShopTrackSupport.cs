@@ -27,8 +27,8 @@ public class ShopTrackSupport : MonoBehaviour
         if (TheDataManager.Instance.THE_DATA_PLAYER.iCoin >= _price)
         {
             TheDataManager.Instance.THE_DATA_PLAYER.iCoin -= _price;
-            int _iO = TheWeaponManager.Instance.GetSupport(eSupport)._supportData.GetCurrentValue();
-            TheWeaponManager.Instance.GetSupport(eSupport)._supportData.SetValue(_iO + 1);
+            int _currentValue = TheWeaponManager.Instance.GetSupport(eSupport)._supportData.GetCurrentValue();
+            TheWeaponManager.Instance.GetSupport(eSupport)._supportData.SetValue(_currentValue + 1);
             TheEventManager.PostGameEvent_OnUpdateInfo();
 
             TheSoundManager.Instance.PlaySound(TheSoundManager.SOUND.sfx_coin);

@@ -1,5 +1,5 @@
 /*
- * Loads the scene at build index 1 one second after Awake.
+ * Loads the menu scene one second after Awake.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -13,6 +13,6 @@ public class Splash : MonoBehaviour
 
     void GoToMenu()
     {
-        SceneManager.LoadScene(1);
+        SceneManager.LoadScene((int)TheUiManager.SCENE.Menu);
     }
 }

@@ -16,7 +16,7 @@ public class TheLevel : MonoBehaviour
     /// Only the first TheLevel to wake is stored; later instances leave Instance unchanged.
     /// </summary>
     public static TheLevel Instance;
-    private Vector2 HIDE_POS = new Vector2(1000, 1000);
+    private Vector2 HIDE_POS = GameMath.HIDING_POS;
 
     /// <summary>
     /// When true, Awake fills LIST_ENEMY randomly; otherwise the list must already be filled,

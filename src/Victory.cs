@@ -52,7 +52,7 @@ public class Victory : MonoBehaviour
         buWatchAds.onClick.AddListener(() => SetButton(buWatchAds));
         buMenu.onClick.AddListener(() => SetButton(buMenu));
 
-        SingletonMonoBehaviour<AndroidInterface>.Instance.GameFinish();
+        AndroidInterface.Instance.GameFinish();
     }
 
     private void SetButton(Button _bu)
